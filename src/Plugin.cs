@@ -128,17 +128,16 @@ namespace JetIsland_PositionalSaveState
             // ingame button
             for (int i = 0; i < icSaveSpots; i++)
             {
-                // Load buttons sit at 0 to 3 and save buttons at 4 to 7, and both map to a slot
-                // through FlipButtonIndex.
+                // Load buttons sit at 0 to 3 and save buttons at 4 to 7; button i acts on slot i.
                 if (oaButton[i + icSaveSpots].buttonPressed)
                 {
                     bSave = true;
-                    index = FlipButtonIndex(i);
+                    index = i;
                 }
                 if (oaButton[i].buttonPressed)
                 {
                     bLoad = true;
-                    index = FlipButtonIndex(i);
+                    index = i;
                 }
             }
 
@@ -161,18 +160,6 @@ namespace JetIsland_PositionalSaveState
                     PlayerBody.localPlayer.transform.root.position = v3Position[index].HasValue ? v3Position[index].Value : Vector3.zero;
                 }
             }
-        }
-
-        /// <summary>
-        /// Button 0 maps to slot 3 and button 3 to slot 0. Any other input gives -1.
-        /// </summary>
-        private int FlipButtonIndex(int i)
-        {
-            if(i == 0) return 3;
-            if(i == 1) return 2;
-            if(i == 2) return 1;
-            if(i == 3) return 0;
-            return -1;
         }
 
         public void createButtons()

@@ -41,6 +41,12 @@ public class PluginTests
         oPlugin.OnUpdate();
     }
 
+    void Touch(string sLabel)
+    {
+        oPlayer.fingertip.position = GameObject.Shown().Find(o => o.text == sLabel).gameObject.transform.position;
+        Frame();
+    }
+
     string Labels() { return string.Join(",", GameObject.Shown().ConvertAll(o => o.text)); }
 
     string Setting(string sName) { return ModPrefs.GetString(oPlugin.Name, sName, null); }
@@ -85,6 +91,26 @@ public class PluginTests
         Assert.Equal(new Vector3(9f, 9f, 9f), oPlayer.transform.position);
         Assert.Equal(new Vector3(1f, 0f, 0f), oPlayer.movement.currentMovement);
         Assert.Equal("null|null|null|null", Setting("PositionArray"));
+    }
+
+    [Fact]
+    public void MenuButtonsSaveAndLoadTheirOwnSlot()
+    {
+        oPlayer.openMenu = HologramButtonScript.Menu.Movement;
+        Start();
+        Assert.Equal(sBlankMenu, Labels());
+        MoveTo(1f, 2f, 3f);
+        Touch("Save #2");
+        MoveTo(9f, 9f, 9f);
+        Frame();
+        Assert.Equal("null|1,2,3|null|null", Setting("PositionArray"));
+        Assert.Equal(sBlankMenu.Replace("#2 Blank", "Load #2"), Labels());
+        Touch("Load #2");
+        Assert.Equal(new Vector3(1f, 2f, 3f), oPlayer.transform.position);
+        Assert.Equal(Vector3.zero, oPlayer.movement.currentMovement);
+        oPlayer.openMenu = HologramButtonScript.Menu.Settings;
+        Frame();
+        Assert.Empty(GameObject.Shown());
     }
 
     [Theory]
