@@ -157,7 +157,7 @@ namespace JetIsland_PositionalSaveState
                     // Movement is cleared before the move so that velocity does not carry over to
                     // the restored spot.
                     PlayerBody.localPlayer.movement.currentMovement = Vector3.zero;
-                    PlayerBody.localPlayer.transform.root.position = v3Position[index].HasValue ? v3Position[index].Value : Vector3.zero;
+                    PlayerBody.localPlayer.transform.root.position = v3Position[index].Value;
                 }
             }
         }
