@@ -72,7 +72,6 @@ namespace JetIsland_PositionalSaveState
                 if (bOk) eKeyLoad[i] = eTemp;
             }
 
-            bOk = false;
             v3Position = VectorMath.DeserializeVector3Array(ModPrefs.GetString(Name, "PositionArray", "null|null|null|null", true), out bOk);
             // Falls back to four empty slots if the stored string fails to parse or has a count
             // other than icSaveSpots, which keeps indexes 0 to 3 in range.
