@@ -57,7 +57,7 @@ namespace JetIsland_PositionalSaveState
             eKeyLoad = new KeyCode?[icSaveSpots];
 
             // CreateDirectory does nothing if the folder already exists.
-            System.IO.Directory.CreateDirectory(Path.Combine(Environment.CurrentDirectory, "UserData/"));
+            Directory.CreateDirectory(Path.Combine(Environment.CurrentDirectory, "UserData/"));
 
             bool bOk;
             KeyCode eTemp;
